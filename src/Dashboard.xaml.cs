@@ -70,6 +70,13 @@ namespace LinkOtter.actionXaml
             DisplayNetworkInterfaces();
 
             ConnectedClients = new ObservableCollection<string>();
+            _server.ClientConnected += client => Dispatcher.InvokeAsync(() =>
+            {
+                if (!ConnectedClients.Contains(client))
+                {
+                    ConnectedClients.Add(client);
+                }
+            });
             // Already "Inactive" from its initializer, so this raises no change event.
             ServerStatus = "Inactive";
             isServerRunning = false;

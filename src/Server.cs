@@ -16,6 +16,11 @@ namespace LinkOtter.actionXaml
         private WebApplication app;
 
         /// <summary>
+        /// Raised for each request with the requesting client's address, before it is served.
+        /// </summary>
+        public event Action<string> ClientConnected;
+
+        /// <summary>
         /// Builds the web app that serves the folder at path. Throws when the folder does not
         /// exist. A server that is still running is stopped first, so it is never lost.
         /// </summary>
@@ -29,6 +34,11 @@ namespace LinkOtter.actionXaml
             builder.WebHost.UseUrls("http://0.0.0.0:5000");
             builder.Services.AddDirectoryBrowser();
             app = builder.Build();
+            app.Use(async (context, next) =>
+            {
+                ClientConnected?.Invoke(context.Connection.RemoteIpAddress?.ToString());
+                await next();
+            });
             app.UseFileServer(new FileServerOptions
             {
                 FileProvider = fileProvider,

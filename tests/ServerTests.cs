@@ -62,5 +62,17 @@ namespace LinkOtter.actionXaml.Tests
             await server.Start_Server();
             Assert.Equal("plain text", await client.GetStringAsync(Root + "notes.txt"));
         }
+
+        [Fact]
+        public async Task Request_raises_ClientConnected_with_client_address()
+        {
+            var clients = new List<string>();
+            server.ClientConnected += clients.Add;
+            await server.File_server_init(folder);
+            await server.Start_Server();
+
+            await client.GetStringAsync(Root);
+            Assert.Contains("127.0.0.1", clients);
+        }
     }
 }
