@@ -21,7 +21,7 @@ namespace LinkOtter.actionXaml
                 if (uri.IsFile)
                 {
                     // Convert to local path
-                    string localPath = Path.GetFullPath(path);
+                    string localPath = Path.GetFullPath(uri.LocalPath);
                     return Directory.Exists(Path.GetDirectoryName(localPath)) || File.Exists(localPath);
                 }
 

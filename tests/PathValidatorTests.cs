@@ -14,9 +14,10 @@ namespace LinkOtter.actionXaml.Tests
         }
 
         [Fact]
-        public void Accepts_existing_folder_and_http_address()
+        public void Accepts_existing_folder_its_file_uri_and_http_address()
         {
             Assert.True(PathValidator.IsValidPath(Path.GetTempPath()));
+            Assert.True(PathValidator.IsValidPath(new Uri(Path.GetTempPath()).AbsoluteUri));
             Assert.True(PathValidator.IsValidPath("http://localhost:5000"));
         }
     }
