@@ -34,8 +34,8 @@ namespace LinkOtter.actionXaml
         {
             // TotalPhysicalMemory is in bytes. For example, 17179869184 / 1073741824 gives "16.00
             // GB".
-            ulong memoryKB = new Microsoft.VisualBasic.Devices.ComputerInfo().TotalPhysicalMemory;
-            TotalRam = $"{memoryKB / (1024.0 * 1024 * 1024):F2} GB";
+            ulong memoryBytes = new Microsoft.VisualBasic.Devices.ComputerInfo().TotalPhysicalMemory;
+            TotalRam = $"{memoryBytes / (1024.0 * 1024 * 1024):F2} GB";
         }
         catch
         {
